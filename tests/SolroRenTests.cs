@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using SolroRen;
 using UnityEngine;
@@ -104,6 +105,7 @@ public class SolroRenTests : Scene {
 		Assert.Equal("50 cm", MetricsUtil.getUnit(0.5f));
 		Assert.Equal("mm", MetricsUtil.getUnitName(0.005f));
 		Assert.Equal(5f, MetricsUtil.getUnitValue(0.005f), 3);
+		Assert.Equal(0.5f, MetricsUtil.getUnitValue(0.0005f), 3);
 		Assert.Equal(1.24f, MetricsUtil.roundValue(1.236f));
 	}
 
@@ -158,5 +160,16 @@ public class SolroRenTests : Scene {
 		RaycastHit[] hits = PhysicsUtil.getObstaculosEditorSphereCast(box);
 		Assert.Equal(new Collider[] { back.GetComponent<Collider>() }, hits.Select(h => h.collider).Distinct());
 		Assert.Equal(1.5f, hits[0].distance, 3);
+	}
+
+	[Fact]
+	public void ToolsPathFindsTheSolroRenFolderUnderAssets() {
+		string assets = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "Assets");
+		Directory.CreateDirectory(Path.Combine(assets, "Editor"));
+		Application.dataPath = assets;
+		Assert.Null(SolroRenLocation.toolsPath);
+		Directory.CreateDirectory(Path.Combine(assets, "Editor", "SolroRen"));
+		Assert.Equal("Assets/Editor/SolroRen", SolroRenLocation.toolsPath);
+		Directory.Delete(Path.GetDirectoryName(assets), true);
 	}
 }

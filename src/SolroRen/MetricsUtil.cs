@@ -28,11 +28,10 @@ namespace SolroRen {
 		}
 		
 		public static float getUnitValue(float valor) {
-			// The two checks are not exclusive: 0.005 becomes 5 and then, being under 1, 500.
+			// One factor, that of the unit getUnitName names: 0.005 becomes 5 (mm), 0.5 becomes 50 (cm).
 			if(Mathf.Abs(valor) < TO_MILIMETER){
 				valor *= METRICS_VALUES[2];
-			}
-			if(Mathf.Abs(valor) < TO_CENTIMETER) {
+			} else if(Mathf.Abs(valor) < TO_CENTIMETER) {
 				valor *= METRICS_VALUES[1];
 			}
 			return valor;
