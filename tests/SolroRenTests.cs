@@ -141,6 +141,9 @@ public class SolroRenTests : Scene {
 		near.AddComponent<MeshCollider>();
 		Cube("far", new Vector3(3, 0, 0), Vector3.one).AddComponent<MeshCollider>();
 		Assert.Equal(new Collider[] { near.GetComponent<Collider>() }, PhysicsUtil.getObstaculosEditorOverlap(box));
+		// A flat quad gives spheres of radius zero.
+		GameObject quad = Cube("quad", new Vector3(1.2f, 0, 0), new Vector3(0.6f, 0, 0.6f));
+		Assert.Equal(new Collider[] { near.GetComponent<Collider>() }, PhysicsUtil.getObstaculosEditorOverlap(quad));
 	}
 
 	[Fact]
@@ -160,6 +163,15 @@ public class SolroRenTests : Scene {
 		RaycastHit[] hits = PhysicsUtil.getObstaculosEditorSphereCast(box);
 		Assert.Equal(new Collider[] { back.GetComponent<Collider>() }, hits.Select(h => h.collider).Distinct());
 		Assert.Equal(1.5f, hits[0].distance, 3);
+		// An upright quad gives spheres of radius zero.
+		GameObject wall = Cube("wall", Vector3.zero, new Vector3(0, 0.6f, 4));
+		Assert.Equal(new Collider[] { back.GetComponent<Collider>() }, PhysicsUtil.getObstaculosEditorSphereCast(wall).Select(h => h.collider).Distinct());
+		// Turned about y, the casts still run along the world box.
+		GameObject turned = Cube("turned", new Vector3(0, 0, 10), new Vector3(2, 2, 4));
+		turned.transform.localEulerAngles = new Vector3(0, 90, 0);
+		GameObject beside = Cube("beside", new Vector3(2.4f, 0, 10), Vector3.one);
+		beside.AddComponent<MeshCollider>();
+		Assert.Equal(new Collider[] { beside.GetComponent<Collider>() }, PhysicsUtil.getObstaculosEditorSphereCast(turned).Select(h => h.collider));
 	}
 
 	[Fact]

@@ -122,7 +122,7 @@ namespace SolroRen {
 					
 					i++;
 				} 
-			} while (sigue);
+			} while (sigue && radio > 0);
 
 			
 
@@ -229,7 +229,7 @@ namespace SolroRen {
 					sigue = posicion.x < renderer.bounds.center.x + renderer.bounds.extents.x - radio;
 					
 				}
-			} while (sigue);
+			} while (sigue && radio > 0);
 			
 			if(recorrerLargo){
 				posicion = new Vector3(
@@ -289,7 +289,7 @@ namespace SolroRen {
 					
 					i++;
 				} 
-			} while (sigue);
+			} while (sigue && radio > 0);
 			
 			despl = render.bounds.extents.y - radio;
 			resultadoParcial = getObstaculosEditorSphereCast(gameObject, despl);
@@ -342,8 +342,8 @@ namespace SolroRen {
 					render.bounds.center.y + desplY,
 					render.bounds.center.z - render.bounds.extents.z + radio);
 				
-				direccion = -1 * gameObject.transform.forward;
-				direccionRev = gameObject.transform.forward;
+				direccion = -1 * Vector3.forward;
+				direccionRev = Vector3.forward;
 
 				distancia = render.bounds.size.z - radio * 2.0f;
 			} else {
@@ -357,8 +357,8 @@ namespace SolroRen {
 					render.bounds.center.y + desplY,
 					render.bounds.center.z);
 
-				direccion = gameObject.transform.right;
-				direccionRev = -1 * gameObject.transform.right;
+				direccion = Vector3.right;
+				direccionRev = -1 * Vector3.right;
 
 				distancia = render.bounds.size.x - radio * 2.0f;
 			}
