@@ -12,7 +12,7 @@ public class CustomHomeSwitchRotateY : MonoBehaviour
     public TextMesh touchCoord;
 
     private float camOffsetFactor = 0.5f;
-    private float offsetFactorStep = 0.1f; // En caso de rotación directa se intenta rotar por encima de la actual.
+    private float offsetFactorStep = MIN_OFFSET_STEP; // En caso de rotación directa se intenta rotar por encima de la actual.
 
     private Vector3 newPosition;
     private GameObject thisGameObject;

@@ -17,7 +17,7 @@ public class Scales : MonoBehaviour {
 
 		// Only x is tested; all axes grow equally, then snap back to the start scale.
 		if (transform.localScale.x < MaxScaleX) {
-			transform.localScale += new Vector3(1, 1, 1) * speed_ * Time.deltaTime;
+			transform.localScale += Vector3.one * speed_ * Time.deltaTime;
 		} else {
 			transform.localScale = prevScale;
 		}

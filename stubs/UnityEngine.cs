@@ -154,8 +154,8 @@ namespace UnityEngine {
 			get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
 		}
 
-		public Vector3 forward { get { return rotation * new Vector3(0, 0, 1); } }
-		public Vector3 right { get { return rotation * new Vector3(1, 0, 0); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 point) {
 			point = localPosition + localRotation * Vector3.Scale(localScale, point);

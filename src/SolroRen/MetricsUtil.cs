@@ -30,9 +30,9 @@ namespace SolroRen {
 		public static float getUnitValue(float valor) {
 			// One factor, that of the unit getUnitName names: 0.005 becomes 5 (mm), 0.5 becomes 50 (cm).
 			if(Mathf.Abs(valor) < TO_MILIMETER){
-				valor *= METRICS_VALUES[2];
+				valor *= METRICS_VALUES[(int)METRICS.MILIMETROS];
 			} else if(Mathf.Abs(valor) < TO_CENTIMETER) {
-				valor *= METRICS_VALUES[1];
+				valor *= METRICS_VALUES[(int)METRICS.CENTIMETROS];
 			}
 			return valor;
 		}
