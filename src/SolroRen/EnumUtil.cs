@@ -10,8 +10,7 @@ namespace SolroRen {
 		/// <param name="enumItem">The enum's item</param>
 		/// <returns>string value of the enum.</returns>
 		public static string getEnumString(Type enumType, Enum enumItem) {
-			string item = Enum.GetName(enumType, enumItem);
-			return item;
+			return Enum.GetName(enumType, enumItem);
 		}
 		
 		/// <summary>
@@ -41,9 +40,7 @@ namespace SolroRen {
 		/// <returns>size</returns>
 		public static int getLenght(Type enumType) {
 			// Counts names, so two members sharing one value are both counted.
-			string[] returnValue = Enum.GetNames (enumType);
-
-			return returnValue.Length;
+			return Enum.GetNames (enumType).Length;
 			
 		}
 	}	
