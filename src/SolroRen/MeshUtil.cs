@@ -126,12 +126,12 @@ namespace SolroRen {
 					mallas.Add(getBiggestMesh(t.gameObject));
 				}
 				
-				foreach(MeshRenderer mf in mallas){
-					if(mf != null){
+				foreach(MeshRenderer malla in mallas){
+					if(malla != null){
 						// Compares world-space bounds volume; ties keep the earlier candidate.
 						if(cacheMesh == null 
-						   || getVolume(cacheMesh.bounds) < getVolume(mf.renderer.bounds)){
-							cacheMesh = mf;
+						   || getVolume(cacheMesh.bounds) < getVolume(malla.bounds)){
+							cacheMesh = malla;
 						}
 					}
 				}

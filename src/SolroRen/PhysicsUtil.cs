@@ -65,7 +65,7 @@ namespace SolroRen {
 			
 			if (render == null) {
 				// Falls back to the biggest mesh when the object has no renderer of its own.
-				render = MeshUtil.getBiggestMesh(gameObject).renderer;
+				render = MeshUtil.getBiggestMesh(gameObject);
 			}
 			
 			// Sphere radius is the smallest extent, so spheres fit inside the bounds; minY tells
@@ -262,7 +262,7 @@ namespace SolroRen {
 			RaycastHit[] retorno = null;
 			List<RaycastHit> retornoCache = new List<RaycastHit>();
 			
-			Renderer render = MeshUtil.getBiggestMesh (gameObject).GetComponent<Renderer>();
+			Renderer render = MeshUtil.getBiggestMesh (gameObject);
 			float radio = render.bounds.extents.x;
 			
 			// Only x and z are compared here; height drives the rows.
@@ -314,7 +314,7 @@ namespace SolroRen {
 		private static RaycastHit[] getObstaculosEditorSphereCast(GameObject gameObject, float desplY) {
 			List<RaycastHit> retorno = new List<RaycastHit>();
 			
-			Renderer render = MeshUtil.getBiggestMesh (gameObject).GetComponent<Renderer>();
+			Renderer render = MeshUtil.getBiggestMesh (gameObject);
 			float radio = render.bounds.extents.x;
 			
 			bool recorrerLargo = true;
